@@ -21,10 +21,9 @@ public class Breakables : MonoBehaviour
                 Destroy(gameObject);
                 AudioManager.instance.PlaySFX(0);
 
-                // The upper bound is exclusive, so this is 1..MaxPieces; the inclusive loop then
-                // spawns one more, e.g. MaxPieces 5 gives 2 to 6 pieces.
+                // The upper bound is exclusive, so 1 to MaxPieces pieces fall.
                 int piecesToDrop = Random.Range(1, MaxPieces + 1);
-                for (int i = 0; i <= piecesToDrop; i++) {
+                for (int i = 0; i < piecesToDrop; i++) {
                     int randomPiece = Random.Range(0, brokenPieceArray.Length);
                     Instantiate(brokenPieceArray[randomPiece], transform.position, Quaternion.identity);
                 }

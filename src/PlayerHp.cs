@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class PlayerHp : MonoBehaviour
+{
+    public static PlayerHp instance;
+
+    private void Awake() {
+        // Last instance to wake becomes the global reference.
+        instance = this;
+    }
+
+    /// <summary>
+    /// Hp lives in CharacterTracker, so it carries over when the character is swapped. At 0 the
+    /// player is gone; enemies check its activeInHierarchy.
+    /// </summary>
+    public void DamagePlayer() {
+        CharacterTracker.instance.currentHp--;
+        if (CharacterTracker.instance.currentHp <= 0) {
+            gameObject.SetActive(false);
+        }
+    }
+}

@@ -5,8 +5,6 @@ using UnityEngine;
 // and Build for the whole level. Prefabs are inactive objects that are only copied.
 public static class Level
 {
-    public const int PlayerLayer = 8, EnemyLayer = 9, PlayerBulletLayer = 10, EnemyBulletLayer = 11;
-
     // Fills fields by name, private [SerializeField] ones too, as the engine does from a scene.
     public static T Set<T>(T target, params object[] fields) {
         for (int i = 0; i < fields.Length; i += 2) {
@@ -33,8 +31,8 @@ public static class Level
         return t;
     }
 
-    // The managers, with 5 of 5 hp and no coins, and the layer rules: no bullet hits the side
-    // that fired it, nor another bullet.
+    // The managers, with 5 of 5 hp. Layers: 8 players, 9 enemies, 10 and 11 their bullets; no
+    // bullet hits the side that fired it, nor another bullet.
     public static CharSelectManager Managers() {
         var m = new GameObject("Managers");
         m.AddComponent<LevelManager>();
@@ -48,8 +46,8 @@ public static class Level
 
     // A player character's prefab, with a pistol or a shotgun.
     public static PlayerMovement Character(string name, bool shotgun) {
-        GameObject p = Make(name, Vector3.zero, .4f, false, PlayerLayer, "Player", true);
-        GameObject bullet = Make("Bullet", Vector3.zero, .1f, true, PlayerBulletLayer, "Bullet", true);
+        GameObject p = Make(name, Vector3.zero, .4f, false, 8, "Player", true);
+        GameObject bullet = Make("Bullet", Vector3.zero, .1f, true, 10, "Bullet", true);
         Set(bullet.AddComponent<PlayerBullet>(), "bulletSpeed", 10f, "damage", 50);
         GameObject gun = Child(p, "Gun", new Vector3(.3f, 0f)).gameObject;
         Set(gun.AddComponent<Gun>(), "firePoint", Child(gun, "FirePoint", new Vector3(.5f, 0f)), "bullet", bullet, "isShotgun", shotgun,
@@ -58,7 +56,7 @@ public static class Level
         return Set(p.AddComponent<PlayerMovement>(), "rb", p.AddComponent<Rigidbody2D>());
     }
 
-    public static PlayerMovement Player(Vector3 pos, bool shotgun = false) {
+    public static PlayerMovement Player(Vector3 pos = default, bool shotgun = false) {
         return Object.Instantiate(Character(shotgun ? "Shotgun" : "Pistol", shotgun), pos, Quaternion.identity);
     }
 
@@ -90,8 +88,8 @@ public static class Level
 
     // kind is "Skeleton", "Coward", "Slime" or "Fire".
     public static EnemyMovement Enemy(string kind, Vector3 pos, params Transform[] patrolPoints) {
-        GameObject e = Make(kind, pos, .5f, false, EnemyLayer, "Enemy");
-        GameObject bullet = Make("EnemyBullet", pos, .2f, true, EnemyBulletLayer, prefab: true);
+        GameObject e = Make(kind, pos, .5f, false, 9, "Enemy");
+        GameObject bullet = Make("EnemyBullet", pos, .2f, true, 11, prefab: true);
         Set(bullet.AddComponent<EnemyBullet>(), "bulletSpeed", 5f);
         e.AddComponent<DamagePlayer>();
         return Set(e.AddComponent<EnemyMovement>(), "is" + kind, true, "rb", e.AddComponent<Rigidbody2D>(), "animations", e.AddComponent<Animator>(),
@@ -102,12 +100,11 @@ public static class Level
             "shouldDropItem", true, "itemDropRate", 50f, "itemsToDrop", new[] { Coin(pos, true) });
     }
 
-    // Moves to a point 2 units right of pos and shoots from four shot points down to 150 hp,
-    // then chases the player and shoots.
+    // Moves 2 units right and shoots four ways down to 150 hp, then chases and shoots.
     public static Boss Boss(Vector3 pos) {
-        GameObject b = Make("Boss", pos, 1f, false, EnemyLayer, "Boss");
+        GameObject b = Make("Boss", pos, 1f, false, 9, "Boss");
         b.AddComponent<DamagePlayer>();
-        GameObject bullet = Make("BossBullet", pos, .2f, true, EnemyBulletLayer, prefab: true);
+        GameObject bullet = Make("BossBullet", pos, .2f, true, 11, prefab: true);
         Set(bullet.AddComponent<BossBullet>(), "bulletSpeed", 4f);
         var points = new Transform[4];
         for (int i = 0; i < points.Length; i++) points[i] = Child(b, "ShotPoint", Vector3.zero, i * 90f);
@@ -121,7 +118,6 @@ public static class Level
         return boss;
     }
 
-    // Each thing far enough from the others to be tried on its own.
     public static void Build() {
         Players(Managers());
         Crate(new Vector3(0f, 3f));

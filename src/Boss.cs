@@ -14,7 +14,6 @@ public class Boss : MonoBehaviour
     private int currentAction;
     private float actionCounter;
     private float shotCounter;
-    private Vector3 moveDirection;
 
     private void Awake() {
         // Last instance to wake becomes the global reference.
@@ -39,7 +38,7 @@ public class Boss : MonoBehaviour
         actionCounter -= Time.deltaTime;
         BossAction action = actions[currentAction];
 
-        moveDirection = Vector3.zero;
+        Vector3 moveDirection = Vector3.zero;
         if (action.shouldMove) {
             if (action.shouldChasePlayer) {
                 moveDirection = PlayerMovement.instance.transform.position - transform.position;
@@ -63,10 +62,7 @@ public class Boss : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// At the current sequence's endSequenceHp the next sequence starts from its first action; at
-    /// 0 the boss is gone, and BossBullet removes the bullets it left.
-    /// </summary>
+    // At the sequence's endSequenceHp the next one starts; at 0 the boss and its bullets are gone.
     public void TakeDamage(int damage) {
         currentHp -= damage;
         if (currentHp <= 0) {

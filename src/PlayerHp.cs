@@ -9,10 +9,7 @@ public class PlayerHp : MonoBehaviour
         instance = this;
     }
 
-    /// <summary>
-    /// Hp lives in CharacterTracker, so it carries over when the character is swapped. At 0 the
-    /// player is gone; enemies check its activeInHierarchy.
-    /// </summary>
+    // Hp lives in CharacterTracker, so it carries over a character swap. At 0 the player is gone.
     public void DamagePlayer() {
         CharacterTracker.instance.currentHp--;
         if (CharacterTracker.instance.currentHp <= 0) {

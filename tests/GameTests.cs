@@ -25,7 +25,7 @@ public class GameTests
 
     [Fact]
     public void WalkAndDashAfterCooldown() {
-        PlayerMovement player = Level.Player(Vector3.zero);
+        PlayerMovement player = Level.Player();
         Rigidbody2D rb = player.GetComponent<Rigidbody2D>();
         Run(11, KeyCode.D);
         Assert.Equal(1f, player.transform.position.x, 3);
@@ -38,7 +38,7 @@ public class GameTests
 
     [Fact]
     public void GunFiresFromFirePointWithCooldown() {
-        Level.Player(Vector3.zero);
+        Level.Player();
         Run(1, KeyCode.Mouse0);
         Assert.Equal(Live("FirePoint")[0].transform.position.x, Live("Bullet").Single().transform.position.x);
         Run(10, KeyCode.Mouse0);
@@ -49,7 +49,7 @@ public class GameTests
 
     [Fact]
     public void ShotgunFiresThreeButNotWhilePausedOrUnableToMove() {
-        PlayerMovement player = Level.Player(Vector3.zero, true);
+        PlayerMovement player = Level.Player(shotgun: true);
         Run(1);
         LevelManager.instance.isPaused = true;
         Run(5, KeyCode.Mouse0);
@@ -64,7 +64,7 @@ public class GameTests
 
     [Fact]
     public void BulletsHurtEnemyAndKillingHitLeavesDeathEffectsOnly() {
-        Level.Player(Vector3.zero);
+        Level.Player();
         Level.Enemy("Skeleton", new Vector3(5f, 0f));
         Run(20, KeyCode.Mouse0);
         Assert.Single(Live("DeathParticle"));
@@ -76,38 +76,29 @@ public class GameTests
 
     [Fact]
     public void EnemiesChaseFleeWanderAndPatrol() {
-        Level.Player(Vector3.zero);
+        Level.Player();
         Transform skeleton = Level.Enemy("Skeleton", new Vector3(3f, 0f)).transform, coward = Level.Enemy("Coward", new Vector3(0f, 3f)).transform;
         Transform slime = Level.Enemy("Slime", new Vector3(-10f, 0f)).transform;
         Transform fire = Level.Enemy("Fire", new Vector3(0f, -8f), Level.Make("P", new Vector3(2f, -8f)).transform, Level.Make("P", new Vector3(-2f, -8f)).transform).transform;
         Run(30);
-        Assert.True(skeleton.position.x < 3f && coward.position.y > 3f && fire.position.x > 0f);
-        Assert.Equal(-10f, slime.position.x);
+        Assert.True(skeleton.position.x < 3f && coward.position.y > 3f && fire.position.x > 0f && slime.position.x == -10f);
         Run(70);
-        Assert.NotEqual(-10f, slime.position.x);
-        Assert.True(fire.GetComponent<Rigidbody2D>().velocity.x < 0f);
+        Assert.True(slime.position.x != -10f && fire.GetComponent<Rigidbody2D>().velocity.x < 0f);
     }
 
     [Fact]
-    public void SkeletonAndCowardShootBulletsThatHurt() {
-        Level.Player(Vector3.zero);
+    public void SkeletonAndCowardShootBulletsThatHurtButNotFromOutOfRange() {
+        Level.Player();
         Level.Enemy("Skeleton", new Vector3(5f, 0f));
         Level.Enemy("Coward", new Vector3(0f, -5f));
-        Run(110);
+        Level.Enemy("Skeleton", new Vector3(-7f, 0f));
+        Run(130);
         Assert.Equal(3, Hp);
     }
 
     [Fact]
-    public void SkeletonOutOfRangeDoesNotShoot() {
-        Level.Player(Vector3.zero);
-        Level.Enemy("Skeleton", new Vector3(7f, 0f));
-        Run(100);
-        Assert.Empty(Live("EnemyBullet"));
-    }
-
-    [Fact]
     public void TouchTakesHpEachStepUntilPlayerIsGone() {
-        PlayerMovement player = Level.Player(Vector3.zero);
+        PlayerMovement player = Level.Player();
         Level.Enemy("Skeleton", new Vector3(.5f, 0f));
         Run(3);
         Assert.Equal(2, Hp);
@@ -117,7 +108,7 @@ public class GameTests
 
     [Fact]
     public void BulletBreaksCrateIntoPiecesThatScatterFadeAndVanish() {
-        Level.Player(Vector3.zero);
+        Level.Player();
         Level.Crate(new Vector3(3f, 0f));
         Run(20, KeyCode.Mouse0);
         Assert.Empty(Live("Crate"));
@@ -136,7 +127,7 @@ public class GameTests
 
     [Fact]
     public void WalkingDoesNotBreakCrateButDashingDoes() {
-        Level.Player(Vector3.zero);
+        Level.Player();
         Breakables walked = Level.Crate(new Vector3(1.5f, 0f)), dashed = Level.Crate(new Vector3(4.5f, 0f));
         dashed.MaxPieces = 1;
         Run(20, KeyCode.D);
@@ -149,7 +140,7 @@ public class GameTests
 
     [Fact]
     public void CoinIsTakenOnlyAfterItsDelay() {
-        Level.Player(Vector3.zero);
+        Level.Player();
         Level.Coin(new Vector3(1.5f, 0f));
         Run(30, KeyCode.D);
         Assert.Single(Live("Coin"));
@@ -160,7 +151,7 @@ public class GameTests
 
     [Fact]
     public void BossMovesShootsHurtsAndTakesDamage() {
-        Level.Player(Vector3.zero);
+        Level.Player();
         Boss boss = Level.Boss(new Vector3(6f, 0f));
         Run(100);
         Assert.Equal(8f, boss.transform.position.x, 0);
@@ -174,7 +165,7 @@ public class GameTests
 
     [Fact]
     public void BossChasesAtEndSequenceHpAndLeavesWithBulletsAtZero() {
-        Level.Player(Vector3.zero);
+        Level.Player();
         Boss boss = Level.Boss(new Vector3(6f, 0f));
         Run(1);
         boss.TakeDamage(150);

@@ -2,7 +2,6 @@
 // game's scripts use, as plain data for the frame loop.
 using System;
 using System.Collections.Generic;
-using System.Collections.Immutable;
 
 namespace UnityEngine;
 
@@ -11,16 +10,10 @@ public class Rigidbody2D : Component
     public Vector3 velocity;
 }
 
+// Nothing is drawn here, so the animation's parameters go nowhere.
 public class Animator : Behaviour
 {
-    // Immutable, so that a copy made by Instantiate has its own state.
-    private ImmutableDictionary<string, bool> bools = ImmutableDictionary<string, bool>.Empty;
-
-    public void SetBool(string name, bool value) {
-        bools = bools.SetItem(name, value);
-    }
-
-    public bool GetBool(string name) => bools.GetValueOrDefault(name);
+    public void SetBool(string name, bool value) { }
 }
 
 public class Sprite : Object { }

@@ -18,7 +18,7 @@ public class Object
         GameObject copy = Copy(original as GameObject ?? (original as Component).gameObject, null, map);
         foreach (Component c in map.Values.OfType<Component>()) {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-                f.SetValue(c, Remap(f.GetValue(c), map));
+                if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object part)) f.SetValue(c, part);
             }
         }
         copy.transform.position = position;
@@ -28,15 +28,6 @@ public class Object
             Engine.Awake(b);
         }
         return (T)map[original];
-    }
-
-    private static object Remap(object value, Dictionary<Object, Object> map) {
-        if (value is Object[] array) {
-            array = (Object[])array.Clone();
-            for (int i = 0; i < array.Length; i++) array[i] = (Object)Remap(array[i], map);
-            return array;
-        }
-        return value is Object o && map.TryGetValue(o, out Object copy) ? copy : value;
     }
 
     private static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map) {

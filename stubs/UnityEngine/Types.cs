@@ -45,18 +45,12 @@ public struct Color
 
 public static class Mathf
 {
-    public static float MoveTowards(float current, float target, float maxDelta) {
-        return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
-    }
+    public static float MoveTowards(float current, float target, float maxDelta) => Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 }
 
 public static class Random
 {
     private static System.Random random = new System.Random();
-
-    public static void InitState(int seed) {
-        random = new System.Random(seed);
-    }
 
     // Both ends can come up.
     public static float Range(float min, float max) => min + (max - min) * (random.Next(0x1000001) / (float)0x1000000);
@@ -84,9 +78,7 @@ public static class Input
     public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
     public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
 
-    public static float GetAxisRaw(string axis) {
-        return axis == "Horizontal" ? Axis(KeyCode.D, KeyCode.A) : Axis(KeyCode.W, KeyCode.S);
-    }
+    public static float GetAxisRaw(string axis) => axis == "Horizontal" ? Axis(KeyCode.D, KeyCode.A) : Axis(KeyCode.W, KeyCode.S);
 
     private static float Axis(KeyCode plus, KeyCode minus) => (held.Contains(plus) ? 1f : 0f) - (held.Contains(minus) ? 1f : 0f);
 }

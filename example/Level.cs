@@ -25,9 +25,9 @@ public static class Level
 
     private static Transform Child(GameObject parent, string name, Vector3 offset, float angle = 0f) {
         Transform t = new GameObject(name).transform;
-        t.position = parent.transform.position + offset;
-        t.rotation = Quaternion.Euler(0f, 0f, angle);
         t.SetParent(parent.transform);
+        t.localPosition = offset;
+        t.rotation = Quaternion.Euler(0f, 0f, angle);
         return t;
     }
 

@@ -115,12 +115,10 @@ public class Transform : Component
 
     public Vector3 right => new Vector3(MathF.Cos(rotation.z * MathF.PI / 180f), MathF.Sin(rotation.z * MathF.PI / 180f));
 
-    // Keeps the world position.
+    // Keeps the local position.
     public void SetParent(Transform newParent) {
-        Vector3 world = position;
         parent?.children.Remove(this);
         parent = newParent;
         parent?.children.Add(this);
-        position = world;
     }
 }

@@ -41,8 +41,9 @@ public static class Engine
         Contacts();
         Each("Update");
         foreach (SpriteRenderer r in objects.Select(o => o.GetComponent<SpriteRenderer>()).Where(r => r != null).ToArray()) {
-            if (r.wasVisible && !r.isVisible) r.gameObject.SendMessage("OnBecameInvisible");
-            r.wasVisible = r.isVisible;
+            bool visible = r.isVisible;
+            if (r.wasVisible && !visible) r.gameObject.SendMessage("OnBecameInvisible");
+            r.wasVisible = visible;
         }
         time += Time.deltaTime;
         foreach (var d in destroys.Where(d => d.due <= time).ToArray()) {

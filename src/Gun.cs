@@ -45,7 +45,7 @@ public class Gun : MonoBehaviour
             if (isShotgun == true) {
                 Instantiate(bullet, shotgunPt1.position, shotgunPt1.rotation);
                 Instantiate(bullet, shotgunPt2.position, shotgunPt2.rotation);
-                    AudioManager.instance.PlaySFX(15);
+                AudioManager.instance.PlaySFX(15);
             }
 
             shotCounter = timeBetweenShots;
